@@ -105,7 +105,9 @@ public class Game
 		failPanel.AddComponent<Fail> ();
 		Button ("retry", failPanel, 0f, -1f).AddComponent<Resume> ();
 
-		new GameObject ("black").AddComponent<black> ();
+		GameObject overlay = new GameObject ("black");
+		overlay.AddComponent<tk2dSprite> ();
+		overlay.AddComponent<black> ();
 
 		GameObject shareButton = Button ("sharebutton", null, 3f, 6f);
 		shareButton.AddComponent<share> ();

@@ -100,7 +100,7 @@ namespace UnityEngine
 					Send (behaviour, "Update");
 			}
 			foreach (Invoke invoke in invokes.ToList ()) {
-				if (Running (invoke.owner) && Time.time >= invoke.due && invokes.Contains (invoke)) {
+				if (Invoking (invoke)) {
 					invoke.due += invoke.rate;
 					Send (invoke.owner, invoke.method);
 				}
@@ -186,6 +186,11 @@ namespace UnityEngine
 			return behaviour != null && behaviour.started && behaviour.gameObject.live && behaviour.gameObject.activeInHierarchy;
 		}
 
+		static bool Invoking (Invoke invoke)
+		{
+			return Running (invoke.owner) && !invoke.owner.gameObject.dying && Time.time >= invoke.due && invokes.Contains (invoke);
+		}
+
 		/// <summary>Makes a copy live: Awake and OnEnable now when active, Start before its first Update.</summary>
 		internal static void Add (GameObject root)
 		{
@@ -239,7 +244,7 @@ namespace UnityEngine
 
 		internal static void Resume (Routine routine)
 		{
-			if (!routine.owner.gameObject.activeInHierarchy || !routine.steps.MoveNext ())
+			if (routine.owner.gameObject.dying || !routine.owner.gameObject.activeInHierarchy || !routine.steps.MoveNext ())
 				return;
 			WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
 			routine.due = wait == null ? Time.time : Time.time + wait.seconds;

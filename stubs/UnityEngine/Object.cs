@@ -70,8 +70,13 @@ namespace UnityEngine
 		/// <summary>Removes a GameObject with its children, or one component, at the end of the frame.</summary>
 		public static void Destroy (Object obj)
 		{
-			if (obj != null)
-				Driver.doomed.Add (obj);
+			if (obj == null)
+				return;
+			Driver.doomed.Add (obj);
+			if (obj is GameObject) {
+				foreach (GameObject gameObject in Driver.Tree ((GameObject)obj))
+					gameObject.dying = true;
+			}
 		}
 
 		internal Object CloneFields ()
@@ -84,6 +89,8 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component> ();
 		internal bool live;
+		/// <summary>Destroy was called on it or a parent: its coroutines and invokes stop at once.</summary>
+		internal bool dying;
 		bool active = true;
 
 		public GameObject (string name) : this (name, true)
