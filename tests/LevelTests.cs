@@ -17,10 +17,21 @@ public class LevelTests
 		Driver.Frame ();
 	}
 
-	static void Miss (Game game)
+	/// <summary>Throws all five bombs off the left edge of the play area.</summary>
+	static void SpendBombs (Game game)
 	{
-		game.Drag (0f, 0f, -3f, 0f);
-		game.Wait (1f);
+		for (int i = 0; i < 5; i++) {
+			game.Drag (0f, 0f, -3f, 0f);
+			game.Wait (1f);
+		}
+	}
+
+	static Game WinLevel1 (string prefs = null)
+	{
+		Game game = Play.Level (1, prefs);
+		game.Drag (0f, 0f, Win1, Win1);
+		game.Wait (3f);
+		return game;
 	}
 
 	[Fact]
@@ -95,9 +106,7 @@ public class LevelTests
 	public void WinShowsNextSavesTheUnlockAndFreezesTheClock ()
 	{
 		string prefs = Play.NewPrefs ();
-		Game game = Play.Level (1, prefs);
-		game.Drag (0f, 0f, Win1, Win1);
-		game.Wait (3f);
+		Game game = WinLevel1 (prefs);
 		Assert.True (Play.Shown (game, "nextpanel"));
 		Assert.Contains ("game_2=1", File.ReadAllLines (prefs));
 		string clock = Play.Text (game, "time");
@@ -111,8 +120,7 @@ public class LevelTests
 	public void FailShowsTwoSecondsAfterTheLastBombOrTheClock ()
 	{
 		Game game = Play.Level (1);
-		for (int i = 0; i < 5; i++)
-			Miss (game);
+		SpendBombs (game);
 		game.Wait (0.8f);
 		Assert.False (Play.Shown (game, "failpanel"));
 		game.Wait (0.6f);
@@ -173,9 +181,7 @@ public class LevelTests
 	[Fact]
 	public void NextTearsTheLevelDownAndCreatesTheNextOne ()
 	{
-		Game game = Play.Level (1);
-		game.Drag (0f, 0f, Win1, Win1);
-		game.Wait (3f);
+		Game game = WinLevel1 ();
 		game.Click ("next");
 		game.Wait (0.1f);
 		Assert.Null (Play.Live<ThrowLevelOne> ());
@@ -190,8 +196,7 @@ public class LevelTests
 	public void RetryReplaysTheLevelAfreshBehindTheSlidingOverlay ()
 	{
 		Game game = Play.Level (1);
-		for (int i = 0; i < 5; i++)
-			Miss (game);
+		SpendBombs (game);
 		game.Wait (1.5f);
 		game.Click ("retry");
 		game.Wait (0.4f);
@@ -208,9 +213,7 @@ public class LevelTests
 	[Fact]
 	public void MapButtonTearsTheLevelDownAndShowsTheNewMarker ()
 	{
-		Game game = Play.Level (1);
-		game.Drag (0f, 0f, Win1, Win1);
-		game.Wait (3f);
+		Game game = WinLevel1 ();
 		game.Click ("map");
 		game.Wait (0.1f);
 		Assert.Null (Play.Live<ThrowLevelOne> ());
