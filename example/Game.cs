@@ -207,7 +207,10 @@ public class Game
 			throw new ArgumentException ("unknown command: " + command.Trim ());
 	}
 
-	/// <summary>Presses and releases the mouse on the active, on-screen object of that name.</summary>
+	/// <summary>
+	/// Presses and releases the mouse on the active, on-screen object of that name, then lets 0.1 s
+	/// run so that the screen shows what the click started.
+	/// </summary>
 	public void Click (string name)
 	{
 		GameObject target = Driver.Objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy && InView (o.transform.position));
@@ -216,7 +219,7 @@ public class Game
 		Vector3 point = Camera.WorldToScreenPoint (target.transform.position);
 		Driver.Press (point);
 		Driver.Release ();
-		Driver.Frame ();
+		Wait (0.1f);
 	}
 
 	/// <summary>Presses on the level at a world point, moves to another, lets a frame run, releases.</summary>

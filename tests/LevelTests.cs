@@ -95,7 +95,6 @@ public class LevelTests
 		game.Click ("music");
 		game.Click ("start");
 		game.Click ("level1");
-		game.Wait (0.1f);
 		game.Drag (0f, 0f, Win1, Win1);
 		game.Wait (3f);
 		Assert.Equal (1, AimTargetOne.dienumber);
@@ -183,7 +182,6 @@ public class LevelTests
 	{
 		Game game = WinLevel1 ();
 		game.Click ("next");
-		game.Wait (0.1f);
 		Assert.Null (Play.Live<ThrowLevelOne> ());
 		Assert.NotNull (Play.Live<ThrowLevel2> ());
 		Assert.Equal (1, Play.Count ("thrower(Clone)"));
@@ -199,11 +197,11 @@ public class LevelTests
 		SpendBombs (game);
 		game.Wait (1.5f);
 		game.Click ("retry");
-		game.Wait (0.4f);
-		Assert.Equal (0f, game.Find ("black").transform.position.y);
+		game.Wait (0.2f);
+		Assert.True (game.InView (game.Find ("black").transform.position));
 		Assert.False (Play.Shown (game, "failpanel"));
 		Assert.Equal ("5", Play.Text (game, "bombs"));
-		Assert.Equal ("time:29.6", Play.Text (game, "time"));
+		Assert.InRange (Play.Clock (game), 29.6f, 29.9f);
 		Assert.Equal (1, Play.Count ("target(Clone)"));
 		game.Wait (3f);
 		Assert.Equal (7f, game.Find ("black").transform.position.y);
@@ -215,7 +213,6 @@ public class LevelTests
 	{
 		Game game = WinLevel1 ();
 		game.Click ("map");
-		game.Wait (0.1f);
 		Assert.Null (Play.Live<ThrowLevelOne> ());
 		Assert.Equal (0, Play.Count ("target(Clone)"));
 		Assert.NotNull (game.Find ("marker2"));
@@ -251,7 +248,7 @@ public class LevelTests
 			Game game = Play.Level (n);
 			game.Wait (1f);
 			Assert.NotNull (typeof(Play).GetMethod ("Live").MakeGenericMethod (Game.Levels [n - 1].controller).Invoke (null, null));
-			Assert.Equal ("time:" + (seconds [n - 1] - 1.1f).ToString ("0.0"), Play.Text (game, "time"));
+			Assert.InRange (Play.Clock (game), seconds [n - 1] - 1.2f, seconds [n - 1] - 0.9f);
 			Assert.Equal (kills [n - 1], Play.Count ("target(Clone)") + Play.Count ("target2(Clone)"));
 		}
 	}

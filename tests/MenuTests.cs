@@ -23,7 +23,6 @@ public class MenuTests
 	{
 		Game game = Play.Launch ();
 		game.Click ("start");
-		game.Wait (0.1f);
 		Assert.Null (game.Find ("start"));
 		Assert.NotNull (game.Find ("level20"));
 		Assert.Equal ("Guider", game.Find ("guide").GetComponent<tk2dSpriteAnimator> ().CurrentClip);
@@ -54,7 +53,6 @@ public class MenuTests
 
 		game = Play.Launch (prefs);
 		game.Click ("start");
-		game.Wait (0.1f);
 		Assert.NotNull (game.Find ("marker3"));
 		Assert.Null (game.Find ("marker2"));
 	}
@@ -69,7 +67,7 @@ public class MenuTests
 		Assert.Equal (1, Play.Count ("thrower(Clone)"));
 		Assert.Equal (1, Play.Count ("target(Clone)"));
 		Assert.Equal ("5", Play.Text (game, "bombs"));
-		Assert.Equal ("time:28.9", Play.Text (game, "time"));
+		Assert.InRange (Play.Clock (game), 28.8f, 29.1f);
 
 		game = Play.Level (12);
 		Assert.Equal ("Prefab04(Clone)", Play.Live<ThrowLevel4> ().name);

@@ -43,7 +43,6 @@ public class PieceTests
 	static void TornDown (Game game, params string[] names)
 	{
 		game.Click ("map");
-		game.Wait (0.1f);
 		foreach (string name in names)
 			Assert.Equal (0, Play.Count (name));
 	}

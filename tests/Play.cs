@@ -35,7 +35,6 @@ static class Play
 		Game game = Launch (prefs);
 		game.Click ("start");
 		game.Click ("level" + n);
-		game.Wait (0.1f);
 		return game;
 	}
 
@@ -52,6 +51,12 @@ static class Play
 	public static string Text (Game game, string name)
 	{
 		return game.Find (name).GetComponent<tk2dTextMesh> ().text;
+	}
+
+	/// <summary>The seconds the level's clock shows.</summary>
+	public static float Clock (Game game)
+	{
+		return float.Parse (Text (game, "time").Substring ("time:".Length), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>A panel is shown when it has come to the middle of the screen.</summary>

@@ -256,6 +256,8 @@ namespace UnityEngine
 			// A coroutine stops when its object is destroyed or made inactive; so do invokes.
 			routines.RemoveAll (r => r.owner == null || !r.owner.gameObject.activeInHierarchy);
 			foreach (Object obj in doomed.ToList ()) {
+				if (obj.destroyed)
+					continue;
 				GameObject gameObject = obj as GameObject;
 				if (gameObject != null) {
 					if (gameObject.activeInHierarchy)
