@@ -85,7 +85,6 @@ public class Game
 		scenes.Myhelp = help;
 
 		GameObject levels = new GameObject ("levels");
-		levels.transform.position = new Vector3 (1f, 1f, 0f);
 		levels.AddComponent<Createthings> ();
 		levels.AddComponent<things> ();
 

@@ -83,10 +83,7 @@ namespace UnityEngine
 			foreach (KeyCode key in keysNext)
 				keysDown.Add (key);
 			keysNext.Clear ();
-			foreach (GameObject gameObject in objects.ToList ()) {
-				if (gameObject.activeInHierarchy)
-					Wake (gameObject);
-			}
+			Wake (objects.ToList ());
 			List<MonoBehaviour> starting;
 			while ((starting = Behaviours ().Where (b => !b.started).ToList ()).Count > 0) {
 				foreach (MonoBehaviour behaviour in starting) {
@@ -105,12 +102,9 @@ namespace UnityEngine
 					Send (invoke.owner, invoke.method);
 				}
 			}
-			foreach (Routine routine in routines.ToList ()) {
+			foreach (Routine routine in routines.Where (r => Time.time >= r.due).ToList ()) {
 				routines.Remove (routine);
-				if (Time.time >= routine.due)
-					Resume (routine);
-				else
-					routines.Add (routine);
+				Resume (routine);
 			}
 			iTween.Advance (Time.deltaTime);
 			keysDown.Clear ();
@@ -198,13 +192,13 @@ namespace UnityEngine
 				gameObject.live = true;
 				objects.Add (gameObject);
 			}
-			if (root.activeInHierarchy)
-				Wake (root);
+			Wake (Tree (root).ToList ());
 		}
 
-		static void Wake (GameObject root)
+		/// <summary>Awake and OnEnable to the scripts of the active objects that were never woken.</summary>
+		static void Wake (List<GameObject> gameObjects)
 		{
-			foreach (GameObject gameObject in Tree (root).ToList ()) {
+			foreach (GameObject gameObject in gameObjects) {
 				if (!gameObject.activeInHierarchy)
 					continue;
 				foreach (Component component in gameObject.components.ToList ()) {
@@ -228,7 +222,7 @@ namespace UnityEngine
 				}
 			}
 			if (on)
-				Wake (root);
+				Wake (Tree (root).ToList ());
 		}
 
 		static IEnumerable<GameObject> Lit (GameObject root)
@@ -253,8 +247,6 @@ namespace UnityEngine
 
 		static void Sweep ()
 		{
-			// A coroutine stops when its object is destroyed or made inactive; so do invokes.
-			routines.RemoveAll (r => r.owner == null || !r.owner.gameObject.activeInHierarchy);
 			foreach (Object obj in doomed.ToList ()) {
 				if (obj.destroyed)
 					continue;
@@ -279,7 +271,8 @@ namespace UnityEngine
 				}
 			}
 			doomed.Clear ();
-			routines.RemoveAll (r => r.owner == null);
+			// A coroutine stops when its object is destroyed or made inactive; an invoke when destroyed.
+			routines.RemoveAll (r => r.owner == null || !r.owner.gameObject.activeInHierarchy);
 			invokes.RemoveAll (i => i.owner == null);
 		}
 
