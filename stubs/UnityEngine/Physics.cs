@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Rigidbody : Component
 	{
-		public const float Gravity = -9.81f;
+		const float Gravity = -9.81f;
 		public Vector3 velocity;
 		public float mass = 1f;
 		public bool isKinematic;
