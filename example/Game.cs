@@ -145,6 +145,14 @@ public class Game
 			tk2dTextMesh count = Child ("bombs", root, -2.8f, 2.9f).AddComponent<tk2dTextMesh> ();
 			Button ("map", root, 5.1f, 2.8f).AddComponent<destroy_1> ().goal_1 = root;
 			Child ("ground", root, 0f, -3.4f).AddComponent<BoxCollider> ().size = new Vector3 (12f, 1f, 1f);
+			if (level.controller == typeof(game_10)) {
+				// Level 10's piece: the block whose side boxes fly to its two targets.
+				GameObject block = Child ("block5", root, 0f, -2.6f);
+				block.AddComponent<tk2dSpriteAnimator> ();
+				BlockFive five = block.AddComponent<BlockFive> ();
+				five.sideBoxRight = Child ("sideboxright", root, 0.5f, -2.6f).AddComponent<tk2dSpriteAnimator> ();
+				five.sideBoxLeft = Child ("sideboxleft", root, -0.5f, -2.6f).AddComponent<tk2dSpriteAnimator> ();
+			}
 			object[,] fields = {
 				{ "throwprefab", thrower.GetComponent<tk2dSpriteAnimator> () }, { "boomprefab", bombBody },
 				{ "aim1prefab", target }, { "aim1_1prefab", target }, { "aim1_2prefab", target }, { "aim2prefab", target2 },

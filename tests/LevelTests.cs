@@ -240,6 +240,20 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void Level10IsWonByTheBlockWhoseSideBoxesKillBothTargets ()
+	{
+		string prefs = Play.NewPrefs ();
+		Game game = Play.Level (10, prefs);
+		game.Drag (0f, 0f, 1f, 1f);
+		game.Wait (3f);
+		Assert.Equal (new[] { 4, 4 }, new[] { "target(Clone)", "target2(Clone)" }.Select (n => game.Find (n).GetComponent<tk2dSprite> ().spriteId));
+		Assert.True (Play.Shown (game, "nextpanel"));
+		Assert.Contains ("game_11=1", File.ReadAllLines (prefs));
+		game.Click ("map");
+		Assert.Equal (new[] { 0, 0, 0 }, new[] { "block5", "sideboxright", "sideboxleft" }.Select (Play.Count));
+	}
+
+	[Fact]
 	public void EveryLevelLoadsItsControllerClockAndTargets ()
 	{
 		int[] kills = { 1, 1, 1, 1, 2, 1, 2, 1, 3, 2, 1, 2, 2, 4, 5, 3, 2, 2, 2, 3 };
