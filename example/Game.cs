@@ -32,6 +32,9 @@ public class Game
 
 	public Camera Camera { get; private set; }
 
+	/// <summary>Called by Drag while the mouse is still held, after the move and its frame.</summary>
+	public Action Held;
+
 	/// <summary>Builds the scene on a fresh engine and runs its first frame.</summary>
 	public static Game Launch (float pixelWidth = 1136f, float pixelHeight = 640f)
 	{
@@ -229,12 +232,13 @@ public class Game
 		Wait (0.1f);
 	}
 
-	/// <summary>Presses on the level at a world point, moves to another, lets a frame run, releases.</summary>
+	/// <summary>Presses on the level at a world point, moves to another, lets a frame run, calls Held, releases.</summary>
 	public void Drag (float x1, float y1, float x2, float y2)
 	{
 		Driver.Press (Camera.WorldToScreenPoint (new Vector3 (x1, y1, 0f)));
 		Driver.Move (Camera.WorldToScreenPoint (new Vector3 (x2, y2, 0f)));
 		Driver.Frame ();
+		Held?.Invoke ();
 		Driver.Release ();
 		Driver.Frame ();
 	}

@@ -7,6 +7,7 @@ public static class Program
 	public static void Main ()
 	{
 		Game game = Game.Launch ();
+		game.Held = () => Console.Write (game.Screen ());
 		Console.Write (game.Screen ());
 		string line;
 		while (!Driver.Quit && (line = Console.ReadLine ()) != null) {
