@@ -122,7 +122,7 @@ public class ThrowLevel14 : MonoBehaviour {
 					strengthx = 0;
 					strengthy = 0;
 				}
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = p * M / (M + N);
 					strengthx = p * N / (M + N);
 				}
@@ -143,7 +143,7 @@ public class ThrowLevel14 : MonoBehaviour {
 					strengthx = 0;
 					strengthy = 0;
 				}
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = M /( M + N);
 					strengthx = N / (M + N);
 				}

@@ -126,7 +126,7 @@ public class ThrowLevel17 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = dist * M / (M + N);
                     strengthx = dist * N / (M + N);
@@ -155,7 +155,7 @@ public class ThrowLevel17 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = M / (M + N);
                     strengthx = N / (M + N);

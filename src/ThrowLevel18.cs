@@ -120,7 +120,7 @@ public class ThrowLevel18 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = dist * M / (M + N);
                     strengthx = dist * N / (M + N);
@@ -149,7 +149,7 @@ public class ThrowLevel18 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = M / (M + N);
                     strengthx = N / (M + N);

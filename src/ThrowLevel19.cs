@@ -118,7 +118,7 @@ public class ThrowLevel19 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = dist * M / (M + N);
                     strengthx = dist * N / (M + N);
@@ -147,7 +147,7 @@ public class ThrowLevel19 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = M / (M + N);
                     strengthx = N / (M + N);

@@ -144,7 +144,7 @@ public class ThrowLevel20 : MonoBehaviour
                 }
                 // Each branch divides by |M| + |N|, so the two parts add up to the power in
                 // absolute size; for example M = 1, N = 3 at power 0.8 gives y 0.2 and x 0.6.
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = realize * M / (M + N);
                     strengthx = realize * N / (M + N);
@@ -172,7 +172,7 @@ public class ThrowLevel20 : MonoBehaviour
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = 1f * M / (M + N);
                     strengthx = 1f * N / (M + N);

@@ -102,7 +102,7 @@ public class ThrowLevel3 : MonoBehaviour {
 				}
 				// Each quadrant divides by abs(M)+abs(N), so abs(strengthx)+abs(strengthy) equals
 				// x; for example M=1, N=3, x=0.5 gives strengthy 0.125 and strengthx 0.375.
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=x*M/(M+N);
 					strengthx=x*N/(M+N);
 				}
@@ -123,7 +123,7 @@ public class ThrowLevel3 : MonoBehaviour {
 					strengthx=0;
 					strengthy=0;
 				}
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=M/(M+N);
 					strengthx=N/(M+N);
 				}

@@ -94,7 +94,7 @@ public class ThrowLevel4 : MonoBehaviour {
 				}
 				// Dividing by abs(M)+abs(N) makes the two strengths share x by direction; M=2,
 				// N=2, x=0.4 gives 0.2 for each.
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=x*M/(M+N);
 					strengthx=x*N/(M+N);
 				}
@@ -115,7 +115,7 @@ public class ThrowLevel4 : MonoBehaviour {
 					strengthx=0;
 					strengthy=0;
 				}
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=M/(M+N);
 					strengthx=N/(M+N);
 				}

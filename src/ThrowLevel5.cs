@@ -94,7 +94,7 @@ public class ThrowLevel5 : MonoBehaviour {
 				}
 				// abs(strengthx)+abs(strengthy) always equals the power; M=-1, N=1, x=1 gives
 				// strengthy -0.5 and strengthx 0.5.
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=x*M/(M+N);
 					strengthx=x*N/(M+N);
 				}
@@ -115,7 +115,7 @@ public class ThrowLevel5 : MonoBehaviour {
 					strengthx=0;
 					strengthy=0;
 				}
-				if(M>=0&&N>0){
+				if(M>=0&&N>0||M>0&&N==0){
 					strengthy=M/(M+N);
 					strengthx=N/(M+N);
 				}

@@ -136,7 +136,7 @@ public class ThrowLevel7 : MonoBehaviour {
                 }
                 // The parts are divided by |M| + |N|; for example M = -2, N = 2 at full power
                 // gives y -0.5 and x 0.5.
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = realize * M / (M + N);
                     strengthx = realize * N / (M + N);
@@ -164,7 +164,7 @@ public class ThrowLevel7 : MonoBehaviour {
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = 1f * M / (M + N);
                     strengthx = 1f * N / (M + N);

@@ -134,7 +134,7 @@ public class ThrowLevel8 : MonoBehaviour {
                 }
                 // The parts are divided by |M| + |N|; for example M = 3, N = 1 at power 0.4 gives
                 // y 0.3 and x 0.1.
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = realize * M / (M + N);
                     strengthx = realize * N / (M + N);
@@ -162,7 +162,7 @@ public class ThrowLevel8 : MonoBehaviour {
                     strengthx = 0f;
                     strengthy = 0f;
                 }
-                if (M >= 0f && N > 0f)
+                if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
                     strengthy = 1f * M / (M + N);
                     strengthx = 1f * N / (M + N);

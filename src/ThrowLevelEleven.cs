@@ -119,7 +119,7 @@ void Update () {
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
 				// The components add up in size to h (capped at 1), so the direction sets only how
 				// the force is split, for example N=-1, M=3 at h 1 gives x -0.25, y 0.75.
-				if(M>=0&&N>0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=h*(M)/(M-N);strengthx=h*(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=h*(M)/(N-M);strengthx=h*(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=h*(M)/(-M-N);strengthx=h*(N)/(-M-N);}
@@ -127,7 +127,7 @@ void Update () {
 			else if(h>=1){
 				
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
-				if(M>=0&&N>0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=(M)/(M-N);strengthx=(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=(M)/(N-M);strengthx=(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=(M)/(-M-N);strengthx=(N)/(-M-N);}	

@@ -124,7 +124,7 @@ void OnMouseUp()
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
 				// Each quadrant divides by |M|+|N|, so |strengthx|+|strengthy| equals h, or 1 once
 				// h reaches 1. A drag of (N=2, M=1) with h 0.5 gives x 0.333, y 0.167.
-				if(M>=0&&N>0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=h*(M)/(M-N);strengthx=h*(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=h*(M)/(N-M);strengthx=h*(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=h*(M)/(-M-N);strengthx=h*(N)/(-M-N);}
@@ -132,7 +132,7 @@ void OnMouseUp()
 			else if(h>=1){
 					
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
-				if(M>=0&&N>0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=(M)/(M-N);strengthx=(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=(M)/(N-M);strengthx=(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=(M)/(-M-N);strengthx=(N)/(-M-N);}						

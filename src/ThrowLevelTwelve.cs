@@ -107,8 +107,8 @@ void Update () {
 			if (h < 1) {
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
 				// The split keeps |x|+|y| at h, for example M=2, N=2 at h 0.8 gives x 0.4, y 0.4.
-				// A pure vertical drag (N=0, M>0) matches no branch and keeps the previous values.
-				if(M>=0&&N>0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
+				// A pure vertical drag (N=0, M>0) takes the first branch and throws straight up.
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=h*(M)/(M+N);strengthx=h*(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=h*(M)/(M-N);strengthx=h*(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=h*(M)/(N-M);strengthx=h*(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=h*(M)/(-M-N);strengthx=h*(N)/(-M-N);}
@@ -116,7 +116,7 @@ void Update () {
 			else if(h>=1){
 				
 				if(M==0&&N==0){ strengthx=0;strengthy=0;}
-				if(M>=0&&N>0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
+				if(M>=0&&N>0||M>0&&N==0){ strengthy=(M)/(M+N);strengthx=(N)/(M+N);}
 				if(M>=0&&N<0){ strengthy=(M)/(M-N);strengthx=(N)/(M-N);}
 				if(M<0&&N>=0){ strengthy=(M)/(N-M);strengthx=(N)/(N-M);}
 				if(M<0&&N<=0){ strengthy=(M)/(-M-N);strengthx=(N)/(-M-N);}	

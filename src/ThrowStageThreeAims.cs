@@ -115,7 +115,7 @@ public class ThrowStageThreeAims : MonoBehaviour
                     strengthx = 0;
                     strengthy = 0;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = d * M / (M + N);
                     strengthx = d * N / (M + N);
@@ -144,7 +144,7 @@ public class ThrowStageThreeAims : MonoBehaviour
                     strengthx = 0;
                     strengthy = 0;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = M / (M + N);
                     strengthx = N / (M + N);

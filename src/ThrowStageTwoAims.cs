@@ -112,7 +112,7 @@ public class ThrowStageTwoAims : MonoBehaviour
                     strengthx = 0;
                     strengthy = 0;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = d * M / (M + N);
                     strengthx = d * N / (M + N);
@@ -141,7 +141,7 @@ public class ThrowStageTwoAims : MonoBehaviour
                     strengthx = 0;
                     strengthy = 0;
                 }
-                if (M >= 0 && N > 0)
+                if (M >= 0 && N > 0 || M > 0 && N == 0)
                 {
                     strengthy = M / (M + N);
                     strengthx = N / (M + N);

@@ -122,7 +122,7 @@ public class TripleAimLevel : MonoBehaviour {
 					strengthx = 0;
 					strengthy = 0;
 				}
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = System*M/(M+N);
 					strengthx = System*N/(M+N);
 				}
@@ -145,7 +145,7 @@ public class TripleAimLevel : MonoBehaviour {
 					strengthx = 0;
 					strengthy = 0;
 				}
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = M/(M+N);
 					strengthx = N/(M+N);
 				}

@@ -115,7 +115,7 @@ public class game_10 : MonoBehaviour
 				// Each branch divides by |M| + |N|, giving a direction whose components sum to w
 				// in absolute value. For example, M = 1, N = 3, w = 0.5 gives y = 0.125 and x =
 				// 0.375.
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = w * M / (M + N);
 					strengthx = w * N / (M + N);
 				}
@@ -135,7 +135,7 @@ public class game_10 : MonoBehaviour
 				if (M == 0 && N == 0) {
 					strengthx = 0;
 					strengthy = 0;}
-				if (M >= 0 && N > 0) {
+				if (M >= 0 && N > 0 || M > 0 && N == 0) {
 					strengthy = M / (M + N);
 					strengthx = N / (M + N);
 				}
