@@ -47,7 +47,8 @@ public class BlockFive : MonoBehaviour
 		iTween.MoveTo (sideBoxLeft.gameObject, new Vector3 (4f, 0.9372591f, 0f), 0.5f);
 		yield return new WaitForSeconds (0.1f);
 		// Moved off-screen to y 6 before deactivation, so the sprite vanishes as soon as the blast
-		// starts.
+		// starts. The block's move is stopped first, or it would carry the block back.
+		iTween.Stop (BZ5.gameObject);
 		BZ5.transform.position = new Vector3 (0f, 6f, 0f);
 		yield return new WaitForSeconds (0.1f);
 		sideBoxRight.Play ("boom");

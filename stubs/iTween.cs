@@ -1,5 +1,6 @@
 // Stand-in for the iTween animation library: MoveTo really moves an object to a point over that
-// many seconds of game time, in a straight line; a new move of the same object replaces the old.
+// many seconds of game time, in a straight line; a new move of the same object replaces the old,
+// and Stop ends it.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -24,6 +25,12 @@ public static class iTween
 			return;
 		}
 		moves [target] = new Move { from = target.transform.position, to = position, time = time };
+	}
+
+	/// <summary>Ends the object's move where it is.</summary>
+	public static void Stop (GameObject target)
+	{
+		moves.Remove (target);
 	}
 
 	internal static void Clear ()
