@@ -64,4 +64,8 @@ public class AimTargetOne : MonoBehaviour {
 	{
 
 	}
+	private void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

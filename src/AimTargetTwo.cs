@@ -55,4 +55,8 @@ public class AimTargetTwo : MonoBehaviour {
 	{
 		
 	}
+	private void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -66,9 +66,12 @@ public class BlockFive : MonoBehaviour
 		Boom.boommusic = false;
 		secondkillaim1 = false;
 		secondkillaim2 = false;
-		// Checks against a destroyed component, because the subscription outlives this object.
+		// The subscription ends in OnDestroy, so this runs only while the block is alive.
 		if (this != null) {
 			Destroy (gameObject);
 		}
+	}
+	void OnDestroy () {
+		GameEventManager.GameDestroy -= GameDestroy;
 	}
 }

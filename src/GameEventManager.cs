@@ -5,8 +5,9 @@ using UnityEngine;
 public static class GameEventManager
 {
 	/// <summary>
-	/// Subscribers register in Start but never unsubscribe. Destroyed listeners stay in the
-	/// invocation list, which is why handlers guard with null checks.
+	/// Subscribers register in Start. The level controllers, the map button, the targets, BlockFive,
+	/// ice and IceBlockTen unsubscribe in OnDestroy; other destroyed listeners stay in the invocation
+	/// list, which is why handlers guard with null checks.
 	/// </summary>
 	public delegate void GameEvent(); 
 	public static event GameEvent GameOver;

@@ -57,4 +57,8 @@ public class IceBlockTen : MonoBehaviour
             Destroy(gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

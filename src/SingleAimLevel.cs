@@ -220,4 +220,8 @@ public class SingleAimLevel : MonoBehaviour {
 			Destroy(temp.gameObject);
 		}
 	}
+	private void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -217,4 +217,7 @@ public class ThrowLevel14 : MonoBehaviour {
 			Destroy (temp.gameObject);
 		}
 	}
+	void OnDestroy() {
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

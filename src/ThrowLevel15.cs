@@ -209,4 +209,7 @@ public class ThrowLevel15 : MonoBehaviour {
 			Destroy (temp.gameObject);
 		}
 	}
+	void OnDestroy() {
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -237,4 +237,8 @@ public class ThrowLevel17 : MonoBehaviour
         }
 
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

@@ -224,4 +224,8 @@ public class ThrowLevel18 : MonoBehaviour
         }
 
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

@@ -226,4 +226,8 @@ public class ThrowLevel19 : MonoBehaviour
         }
 
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

@@ -187,4 +187,7 @@ public class ThrowLevel2 : MonoBehaviour {
 			Destroy (temp.gameObject);
 		}
 	}
+	void OnDestroy() {
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -257,4 +257,8 @@ public class ThrowLevel20 : MonoBehaviour
             Destroy(temp.gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

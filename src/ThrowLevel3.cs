@@ -183,4 +183,7 @@ public class ThrowLevel3 : MonoBehaviour {
 			Destroy(temp.gameObject);
 		}
 	}
+	private void OnDestroy() {
+		GameEventManager.GameDestroy-=GameDestroy;
+	}
 }

@@ -175,4 +175,7 @@ public class ThrowLevel4 : MonoBehaviour {
 			Destroy(temp.gameObject);
 		}
 	}
+	private void OnDestroy() {
+		GameEventManager.GameDestroy-=GameDestroy;
+	}
 }

@@ -173,4 +173,7 @@ public class ThrowLevel5 : MonoBehaviour {
 			Destroy(temp.gameObject);
 		}
 	}
+	private void OnDestroy() {
+		GameEventManager.GameDestroy-=GameDestroy;
+	}
 }

@@ -239,4 +239,8 @@ public class ThrowLevel7 : MonoBehaviour {
             Destroy(temp.gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

@@ -235,4 +235,8 @@ public class ThrowLevel8 : MonoBehaviour {
             Destroy(temp.gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= GameDestroy;
+    }
 }

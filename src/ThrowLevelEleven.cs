@@ -187,4 +187,8 @@ void Update () {
 
 
 
+	void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

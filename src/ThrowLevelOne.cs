@@ -197,4 +197,8 @@ void OnMouseUp()
 
 
 
+	void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -178,4 +178,8 @@ if(myaim2!=null)
 	}
 
 
+	void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -235,4 +235,8 @@ public class ThrowStageThreeAims : MonoBehaviour
             Destroy(temp.gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= new GameEventManager.GameEvent(GameDestroy);
+    }
 }

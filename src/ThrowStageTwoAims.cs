@@ -231,4 +231,8 @@ public class ThrowStageTwoAims : MonoBehaviour
             Destroy(temp.gameObject);
         }
     }
+    void OnDestroy()
+    {
+        GameEventManager.GameDestroy -= new GameEventManager.GameEvent(GameDestroy);
+    }
 }

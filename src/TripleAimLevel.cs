@@ -224,4 +224,8 @@ public class TripleAimLevel : MonoBehaviour {
 			Destroy (temp.gameObject);
 		}
 	}
+	private void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

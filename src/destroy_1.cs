@@ -32,4 +32,8 @@ public class destroy_1 : MonoBehaviour
 	{
 		
 	}
+	void OnDestroy ()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -199,4 +199,8 @@ public class game_10 : MonoBehaviour
 		}
 	
 	}
+	void OnDestroy ()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -55,4 +55,8 @@ public class ice : MonoBehaviour {
 			Destroy (gameObject);
 		}
 	}
+	private void OnDestroy()
+	{
+		GameEventManager.GameDestroy -= GameDestroy;
+	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop: the host (example/ and tests/) calls Driver to run
 // frames of game time and to press, move and release the mouse and press keys. Each frame it
 // wakes new objects, starts them, steps the physics, sends Update, runs invokes, coroutines and
-// iTween moves, then removes what was destroyed, as Unity does for the calls the scripts make.
+// iTween moves, then removes what was destroyed (OnDestroy to its woken scripts), as Unity does
+// for the calls the scripts make.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -255,8 +256,11 @@ namespace UnityEngine
 					if (gameObject.activeInHierarchy)
 						Activate (gameObject, false);
 					foreach (GameObject gone in Tree (gameObject).ToList ()) {
-						foreach (Component component in gone.components)
+						foreach (Component component in gone.components) {
+							if (component is MonoBehaviour && ((MonoBehaviour)component).awoken)
+								Send ((MonoBehaviour)component, "OnDestroy");
 							component.destroyed = true;
+						}
 						gone.destroyed = true;
 						objects.Remove (gone);
 					}
