@@ -117,9 +117,9 @@ public class ThrowLevel7 : MonoBehaviour {
             float distance = Vector3.Distance(new Vector3(M1.x, M1.y, 0.0f), new Vector3(M2.x, M2.y, 0.0f));//length
             M = M2.y - M1.y;
             N = M2.x - M1.x;
-            // 57.29578 converts radians to degrees, so the arrow and the bar point along the drag.
-            yourarrows.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * 57.29578f);
-            yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * 57.29578f);
+            // Rad2Deg converts radians to degrees, so the arrow and the bar point along the drag.
+            yourarrows.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
+            yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Three world units of drag give full power; for example a 2.4 unit drag gives 0.8.
             double change = distance / 3;
             float realize = (float)change;

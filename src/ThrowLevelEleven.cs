@@ -107,8 +107,8 @@ void Update () {
 			M = M2.y - M1.y;
 			N = M2.x - M1.x;
 		
-			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
-			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
+			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
+			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Full power needs a 3-unit drag: a 0.75-unit drag gives h 0.25, which is both the bar
 			// width and the total force factor.
 			double d = s / 3;

@@ -112,8 +112,8 @@ void OnMouseUp()
 			M = M2.y - M1.y;
 			N = M2.x - M1.x;
 		
-			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
-			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
+			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
+			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// A drag of 3 world units gives full power: a 1.5-unit drag makes h 0.5 and shows half
 			// the power bar.
 			double d = s / 3;

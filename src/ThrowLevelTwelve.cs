@@ -96,8 +96,8 @@ void Update () {
 			M = M2.y - M1.y;
 			N = M2.x - M1.x;
 		
-			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
-			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*57.29578f);
+			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
+			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Dividing by 3 means a 3-unit drag sets full power. At a 6-unit drag h is 2, so the
 			// bar shows 2 while the force is capped at 1.
 			double d = s / 3;

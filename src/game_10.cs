@@ -99,9 +99,9 @@ public class game_10 : MonoBehaviour
 			float c = Vector3.Distance (new Vector3 (M1.x, M1.y, 0), new Vector3 (M2.x, M2.y, 0));
 			M = M2.y - M1.y;
 			N = M2.x - M1.x;
-			// Atan2 gives radians; 57.29578 converts them to degrees.
-			yourarrows.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * 57.29578f);
-			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * 57.29578f);
+			// Atan2 gives radians; Rad2Deg converts them to degrees.
+			yourarrows.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
+			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			// Power is drag length divided by 3, so 3 world units give full power and the bar
 			// clips at w = 1.
 			double q = c / 3;

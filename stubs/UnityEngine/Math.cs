@@ -73,7 +73,8 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)System.Math.PI;
-		public const float Rad2Deg = 180f / PI;
+		// The value that scripts built against the engine inline (180f / PI is one step lower).
+		public const float Rad2Deg = 57.29578f;
 
 		public static float Atan2 (float y, float x)
 		{
