@@ -108,8 +108,7 @@ public class ThrowLevel14 : MonoBehaviour {
 			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			// p is drag length divided by 3 world units. It also sets the power bar's visible
 			// width, so a 1.5-unit drag shows half the bar.
-			double d=q/3;
-			float p=(float)d;
+			float p=q/3;
 			Rect rect = new Rect (0, 0, p, 1);
 			yourcolor.ClipRect=rect;
 			

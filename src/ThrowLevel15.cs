@@ -102,8 +102,7 @@ public class ThrowLevel15 : MonoBehaviour {
 			yourarrows.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			// A 3-unit drag gives full power, and p also sets the power bar's visible width.
-			double d=q/3;
-			float p=(float)d;
+			float p=q/3;
 			Rect rect = new Rect (0, 0, p, 1);
 			yourcolor.ClipRect=rect;
 			

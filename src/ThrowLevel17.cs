@@ -109,8 +109,7 @@ public class ThrowLevel17 : MonoBehaviour
             yourcolor.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * 180 / Mathf.PI);
             // A drag of 3 world units fills the power bar. For example a 1.5 unit drag gives dist
             // 0.5, a half bar and half strength.
-            double dis = (distanceXY / 3);
-            float dist = (float)dis;
+            float dist = distanceXY / 3;
             Rect nz = new Rect(0, 0, dist, 1);
             yourcolor.ClipRect = nz; //改变大小进度
 

@@ -104,8 +104,7 @@ public class ThrowLevel18 : MonoBehaviour
             yourarrows.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * 180 / Mathf.PI);
             yourcolor.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * 180 / Mathf.PI);
             // A 3 unit drag is full power; for example a 2.4 unit drag gives dist 0.8.
-            double dis = (distanceXY / 3);
-            float dist = (float)dis;
+            float dist = distanceXY / 3;
             Rect nz = new Rect(0, 0, dist, 1);
             yourcolor.ClipRect = nz; //改变大小进度
 

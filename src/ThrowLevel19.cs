@@ -102,8 +102,7 @@ public class ThrowLevel19 : MonoBehaviour
             yourarrows.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * 180 / Mathf.PI);
             yourcolor.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * 180 / Mathf.PI);
             // Bar fill is drag length over 3; for example a 0.9 unit drag is 30 percent.
-            double dis = (distanceXY / 3);
-            float dist = (float)dis;
+            float dist = distanceXY / 3;
             Rect nz = new Rect(0, 0, dist, 1);
             yourcolor.ClipRect = nz; //改变大小进度
 

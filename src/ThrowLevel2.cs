@@ -93,8 +93,7 @@ public class ThrowLevel2 : MonoBehaviour {
 			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			// Dividing by 3 makes a 3-unit drag full power. Below that, the bar is clipped to the
 			// fraction p.
-			double d=q/3;
-			float p=(float)d;
+			float p=q/3;
 
 			Rect rect = new Rect (0, 0, p, 1);
 			yourcolor.ClipRect=rect;

@@ -129,8 +129,7 @@ public class ThrowLevel20 : MonoBehaviour
             yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Three world units of drag give full power; for example a 1.5 unit drag gives power
             // 0.5 and shows half of the bar.
-            double change = distance / 3;
-            float realize = (float)change;
+            float realize = distance / 3;
             Rect newClipRect = new Rect(0f, 0f, realize, 1);
             yourcolor.ClipRect = newClipRect;
             if (realize < 1f)

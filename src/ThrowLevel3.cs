@@ -91,8 +91,7 @@ public class ThrowLevel3 : MonoBehaviour {
 			yourcolor.transform.eulerAngles=new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Power is the drag length over 3 world units: a drag of 1.5 gives x = 0.5 and shows
 			// half of the power bar; from 3 up the bar is full.
-			double a=D/3;
-			float x=(float)a;//如果数大于1就为1，小于1等于几就为几
+			float x=D/3;//如果数大于1就为1，小于1等于几就为几
 			Rect wantedRect=new Rect(0,0,x,1);//设置图片可以显示范围
 			yourcolor.ClipRect=wantedRect;//按照范围显示图片
 			if(x<1){//M,N与小球坐标比例问题

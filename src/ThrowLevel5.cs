@@ -83,8 +83,7 @@ public class ThrowLevel5 : MonoBehaviour {
 			yourcolor.transform.eulerAngles=new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Drag length over 3 sets power; a 0.9-unit drag gives 0.3, and from 3 units up the
 			// power stays at 1.
-			double a=D/3;
-			float x=(float)a;//如果数大于1就为1，小于1等于几就为几
+			float x=D/3;//如果数大于1就为1，小于1等于几就为几
 			Rect wantedRect=new Rect(0,0,x,1);//设置图片可以显示范围
 			yourcolor.ClipRect=wantedRect;//按照范围显示图片
 			if(x<1){//M,N与小球坐标比例问题

@@ -119,8 +119,7 @@ public class ThrowLevel8 : MonoBehaviour {
             yourarrows.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Three world units of drag give full power; for example a 0.9 unit drag gives 0.3.
-            double change = distance / 3;
-            float realize = (float)change;
+            float realize = distance / 3;
             Rect newClipRect = new Rect(0f, 0f, realize, 1);
             yourcolor.ClipRect = newClipRect;
             if (realize < 1f)

@@ -111,8 +111,7 @@ void Update () {
 			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Full power needs a 3-unit drag: a 0.75-unit drag gives h 0.25, which is both the bar
 			// width and the total force factor.
-			double d = s / 3;
-			float h = (float)d;
+			float h = s / 3;
 			Rect r1 = new Rect (0, 0, h, 1);
 			yourcolor.ClipRect = r1;
 			if (h < 1) {

@@ -116,8 +116,7 @@ void OnMouseUp()
 			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// A drag of 3 world units gives full power: a 1.5-unit drag makes h 0.5 and shows half
 			// the power bar.
-			double d = s / 3;
-			float h = (float)d;
+			float h = s / 3;
 			Rect r1 = new Rect (0, 0, h, 1);
 			yourcolor.ClipRect = r1;
 			if (h < 1) {

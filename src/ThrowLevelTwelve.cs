@@ -100,8 +100,7 @@ void Update () {
 			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			// Dividing by 3 means a 3-unit drag sets full power. At a 6-unit drag h is 2, so the
 			// bar shows 2 while the force is capped at 1.
-			double d = s / 3;
-			float h = (float)d;
+			float h = s / 3;
 			Rect r1 = new Rect (0, 0, h, 1);
 			yourcolor.ClipRect = r1;
 			if (h < 1) {

@@ -102,8 +102,7 @@ public class ThrowStageThreeAims : MonoBehaviour
             yourarrows.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             yourcolor.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // A 3 unit drag is full power; the same value sets how much of the power bar is shown.
-            double d1 = D / 3;
-            float d = (float)d1;
+            float d = D / 3;
             Rect testRect = new Rect(0, 0, d, 1);
             yourcolor.ClipRect = testRect;
             // Under full power the share is scaled by d; a drag of M 2, N 2 at d 0.6 gives 0.3 on

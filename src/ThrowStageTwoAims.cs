@@ -99,8 +99,7 @@ public class ThrowStageTwoAims : MonoBehaviour
             yourcolor.transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Drag length divided by 3 sets both the power bar clip width and the power; a 1.5
             // unit drag gives d = 0.5.
-            double d1 = D / 3;
-            float d = (float)d1;
+            float d = D / 3;
             Rect testRect = new Rect(0, 0, d, 1);
             yourcolor.ClipRect = testRect;
             // Each branch splits power between axes by |M| + |N|, so |strengthx| + |strengthy|

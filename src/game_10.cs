@@ -104,8 +104,7 @@ public class game_10 : MonoBehaviour
 			yourcolor.transform.eulerAngles = new Vector3 (0, 0, Mathf.Atan2 (M, N) * Mathf.Rad2Deg);
 			// Power is drag length divided by 3, so 3 world units give full power and the bar
 			// clips at w = 1.
-			double q = c / 3;
-			float w = (float)q;
+			float w = c / 3;
 			Rect rect = new Rect (0f, 0f, w, 1f);
 			yourcolor.ClipRect = rect;
 			if (w < 1) {
