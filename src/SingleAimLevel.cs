@@ -109,39 +109,39 @@ public class SingleAimLevel : MonoBehaviour {
 			N = M2.x - M1.x;
 			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
-			float System;
+			float power;
 			// A drag of 3 units gives full power; shorter drags scale linearly, for example a 1.5
 			// drag gives 0.5.
-			System = (float)(s/3.0);
+			power = (float)(s/3.0);
 
-			Rect d = new Rect (0, 0, System, 1);
+			Rect d = new Rect (0, 0, power, 1);
 			yourcolor.ClipRect = d;
 			// The direction is split so that |strengthx| + |strengthy| equals the power, e.g. M=1,
 			// N=3 at power 0.5 gives y=0.125, x=0.375.
-			if (System < 1)
+			if (power < 1)
 			{
 				if (M == 0 && N == 0) {
 					strengthx = 0;
 					strengthy = 0;
 				}
 				if (M >= 0 && N > 0 || M > 0 && N == 0) {
-					strengthy = System*M/(M+N);
-					strengthx = System*N/(M+N);
+					strengthy = power*M/(M+N);
+					strengthx = power*N/(M+N);
 				}
 				if (M >= 0 && N < 0) {
-					strengthy = System*M/(M-N);
-					strengthx = System*N/(M-N);
+					strengthy = power*M/(M-N);
+					strengthx = power*N/(M-N);
 				}
 				if (M < 0 && N >= 0) {
-					strengthy = System*M/(N-M);
-					strengthx = System*N/(N-M);
+					strengthy = power*M/(N-M);
+					strengthx = power*N/(N-M);
 				}	
 				if (M < 0 && N <= 0) {
-					strengthy = System*M/(-M-N);
-					strengthx = System*N/(-M-N);
+					strengthy = power*M/(-M-N);
+					strengthx = power*N/(-M-N);
 				}
 			}
-			else if(System >= 1)
+			else if(power >= 1)
 			{
 				if (M == 0 && N == 0) {
 					strengthx = 0;

@@ -121,10 +121,10 @@ public class ThrowLevel7 : MonoBehaviour {
             yourarrows.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Three world units of drag give full power; for example a 2.4 unit drag gives 0.8.
-            float realize = distance / 3;
-            Rect newClipRect = new Rect(0f, 0f, realize, 1);
+            float power = distance / 3;
+            Rect newClipRect = new Rect(0f, 0f, power, 1);
             yourcolor.ClipRect = newClipRect;
-            if (realize < 1f)
+            if (power < 1f)
             {
                 // A zero-length drag sets no direction; every other branch would divide by zero
                 // here.
@@ -137,26 +137,26 @@ public class ThrowLevel7 : MonoBehaviour {
                 // gives y -0.5 and x 0.5.
                 if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
-                    strengthy = realize * M / (M + N);
-                    strengthx = realize * N / (M + N);
+                    strengthy = power * M / (M + N);
+                    strengthx = power * N / (M + N);
                 }
                 if (M >= 0f && N < 0f)
                 {
-                    strengthy = realize * M / (M - N);
-                    strengthx = realize * N / (M - N);
+                    strengthy = power * M / (M - N);
+                    strengthx = power * N / (M - N);
                 }
                 if (M < 0f && N >= 0f)
                 {
-                    strengthy = realize * M / (N - M);
-                    strengthx = realize * N / (N - M);
+                    strengthy = power * M / (N - M);
+                    strengthx = power * N / (N - M);
                 }
                 if (M < 0f && N <= 0f)
                 {
-                    strengthy = realize * M / (-M - N);
-                    strengthx = realize * N / (-M - N);
+                    strengthy = power * M / (-M - N);
+                    strengthx = power * N / (-M - N);
                 }
             }
-            else if (realize >= 1f)
+            else if (power >= 1f)
             {
                 if (M == 0f && N == 0f)
                 {

@@ -119,10 +119,10 @@ public class ThrowLevel8 : MonoBehaviour {
             yourarrows.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             yourcolor.transform.eulerAngles = new Vector3(0f, 0f, Mathf.Atan2(M, N) * Mathf.Rad2Deg);
             // Three world units of drag give full power; for example a 0.9 unit drag gives 0.3.
-            float realize = distance / 3;
-            Rect newClipRect = new Rect(0f, 0f, realize, 1);
+            float power = distance / 3;
+            Rect newClipRect = new Rect(0f, 0f, power, 1);
             yourcolor.ClipRect = newClipRect;
-            if (realize < 1f)
+            if (power < 1f)
             {
                 // A zero-length drag sets no direction; every other branch would divide by zero
                 // here.
@@ -135,26 +135,26 @@ public class ThrowLevel8 : MonoBehaviour {
                 // y 0.3 and x 0.1.
                 if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
-                    strengthy = realize * M / (M + N);
-                    strengthx = realize * N / (M + N);
+                    strengthy = power * M / (M + N);
+                    strengthx = power * N / (M + N);
                 }
                 if (M >= 0f && N < 0f)
                 {
-                    strengthy = realize * M / (M - N);
-                    strengthx = realize * N / (M - N);
+                    strengthy = power * M / (M - N);
+                    strengthx = power * N / (M - N);
                 }
                 if (M < 0f && N >= 0f)
                 {
-                    strengthy = realize * M / (N - M);
-                    strengthx = realize * N / (N - M);
+                    strengthy = power * M / (N - M);
+                    strengthx = power * N / (N - M);
                 }
                 if (M < 0f && N <= 0f)
                 {
-                    strengthy = realize * M / (-M - N);
-                    strengthx = realize * N / (-M - N);
+                    strengthy = power * M / (-M - N);
+                    strengthx = power * N / (-M - N);
                 }
             }
-            else if (realize >= 1f)
+            else if (power >= 1f)
             {
                 if (M == 0f && N == 0f)
                 {

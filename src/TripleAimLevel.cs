@@ -107,39 +107,39 @@ public class TripleAimLevel : MonoBehaviour {
 			N = M2.x - M1.x;
 			yourarrows.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
 			yourcolor.transform.eulerAngles = new Vector3(0,0,Mathf.Atan2(M,N)*Mathf.Rad2Deg);
-			float System;
+			float power;
 			// Power is the drag length divided by 3 and then capped at 1 below; a 2.4 drag gives
 			// 0.8.
-			System = (float)(s/3.0);
+			power = (float)(s/3.0);
 
-			Rect d = new Rect (0, 0, System, 1);
+			Rect d = new Rect (0, 0, power, 1);
 			yourcolor.ClipRect = d;
 			// Each branch divides by |M| + |N|, which is nonzero there, so the x and y parts
 			// always add up in absolute value to the power.
-			if (System < 1)
+			if (power < 1)
 			{
 				if (M == 0 && N == 0) {
 					strengthx = 0;
 					strengthy = 0;
 				}
 				if (M >= 0 && N > 0 || M > 0 && N == 0) {
-					strengthy = System*M/(M+N);
-					strengthx = System*N/(M+N);
+					strengthy = power*M/(M+N);
+					strengthx = power*N/(M+N);
 				}
 				if (M >= 0 && N < 0) {
-					strengthy = System*M/(M-N);
-					strengthx = System*N/(M-N);
+					strengthy = power*M/(M-N);
+					strengthx = power*N/(M-N);
 				}
 				if (M < 0 && N >= 0) {
-					strengthy = System*M/(N-M);
-					strengthx = System*N/(N-M);
+					strengthy = power*M/(N-M);
+					strengthx = power*N/(N-M);
 				}	
 				if (M < 0 && N <= 0) {
-					strengthy = System*M/(-M-N);
-					strengthx = System*N/(-M-N);
+					strengthy = power*M/(-M-N);
+					strengthx = power*N/(-M-N);
 				}
 			}
-			else if(System >= 1)
+			else if(power >= 1)
 			{
 				if (M == 0 && N == 0) {
 					strengthx = 0;
