@@ -13,15 +13,11 @@ public class BoomSelfDestructBox : MonoBehaviour
     /// </summary>
     public static float  box8X, box8Y;
     private tk2dSpriteAnimator BZ8;
-    public BoomSelfDestructBox()
-    {
-
-    }
 
     void Start()
     {
         BZ8 = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy+=new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
     }
 
     void Update()
@@ -50,7 +46,7 @@ public class BoomSelfDestructBox : MonoBehaviour
         Boom.Myboomtime = false;
         if( gameObject != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
 
     }
@@ -59,7 +55,7 @@ public class BoomSelfDestructBox : MonoBehaviour
         Boom.boommusic = false;
         if (this != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }

@@ -10,15 +10,11 @@ public class BoomTriggeredMover : MonoBehaviour
     float box6X;
     float box6Y;
     private tk2dSpriteAnimator BZ6;
-    public BoomTriggeredMover()
-    {
-
-    }
 
     void Start()
     {
         BZ6 = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy+=new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
     }
 
     void Update()
@@ -56,7 +52,7 @@ public class BoomTriggeredMover : MonoBehaviour
             Boom.boommusic = false;
             if (this != null)
             {
-                Object.Destroy(gameObject);
+                Destroy(gameObject);
             }
         }
 }

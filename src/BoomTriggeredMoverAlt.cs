@@ -13,15 +13,11 @@ public class BoomTriggeredMoverAlt : MonoBehaviour
     float box7Y;
 
     private tk2dSpriteAnimator BZ7;
-    public BoomTriggeredMoverAlt()
-    {
-
-    }
 
     void Start()
     {
         BZ7 = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy+=new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
     }
 
     void Update()
@@ -52,7 +48,7 @@ public class BoomTriggeredMoverAlt : MonoBehaviour
         Boom.boommusic = false;
         if (this != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }

@@ -13,7 +13,7 @@ public class ChainBoomResponder : MonoBehaviour
     void Start()
     {
         bigboom = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy += new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
     }
 
     void Update()
@@ -47,7 +47,7 @@ public class ChainBoomResponder : MonoBehaviour
         Boom.boommusic = false;
         if (this != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }

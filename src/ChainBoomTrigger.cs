@@ -13,7 +13,7 @@ public class ChainBoomTrigger : MonoBehaviour
     void Start()
     {
         bigboom = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy += new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
         // Reset each level so a previous chain does not carry over.
         chainTriggered = false;
     }
@@ -47,7 +47,7 @@ public class ChainBoomTrigger : MonoBehaviour
         Boom.boommusic = false;
         if (this != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }

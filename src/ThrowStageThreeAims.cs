@@ -28,7 +28,7 @@ public class ThrowStageThreeAims : MonoBehaviour
     float t;
     void Start()
     {
-        GameEventManager.GameDestroy += new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
 
         GameStart();
 
@@ -236,6 +236,6 @@ public class ThrowStageThreeAims : MonoBehaviour
     }
     void OnDestroy()
     {
-        GameEventManager.GameDestroy -= new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy -= GameDestroy;
     }
 }

@@ -28,7 +28,7 @@ public class ThrowStageTwoAims : MonoBehaviour
     float t;
     void Start()
     {
-        GameEventManager.GameDestroy += new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
         GameStart();
 
     }
@@ -232,6 +232,6 @@ public class ThrowStageTwoAims : MonoBehaviour
     }
     void OnDestroy()
     {
-        GameEventManager.GameDestroy -= new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy -= GameDestroy;
     }
 }

@@ -11,7 +11,7 @@ public class bigbox : MonoBehaviour
     void Start()
     {
         bigboom = GetComponent<tk2dSpriteAnimator>();
-        GameEventManager.GameDestroy+=new GameEventManager.GameEvent(GameDestroy);
+        GameEventManager.GameDestroy += GameDestroy;
     }
     IEnumerator mybig()
     {
@@ -44,7 +44,7 @@ public class bigbox : MonoBehaviour
         Boom.boommusic = false;
         if (this != null)
         {
-            Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 }
