@@ -17,7 +17,7 @@ public static class GameEventManager
 	/// <summary>
 	/// Raises GameStart.
 	/// </summary>
-	public static void TriggerGaneStart() { 
+	public static void TriggerGameStart() { 
 		if(GameStart!=null)
 			GameStart.Invoke();
 	}
