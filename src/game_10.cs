@@ -176,8 +176,7 @@ public class game_10 : MonoBehaviour
 	void GameDestroy ()
 	{
 		Time.timeScale = 1;// When back map , aim1 is normal(it might be in bomb).
-		// &= 0 resets the kill count to zero.
-		AimTargetOne.dienumber&=0;
+		AimTargetOne.dienumber = 0;
 		if (yourthrow != null) {
 			Destroy (yourthrow.gameObject);
 		}
