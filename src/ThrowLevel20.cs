@@ -173,23 +173,23 @@ public class ThrowLevel20 : MonoBehaviour
                 }
                 if (M >= 0f && N > 0f || M > 0f && N == 0f)
                 {
-                    strengthy = 1f * M / (M + N);
-                    strengthx = 1f * N / (M + N);
+                    strengthy = M / (M + N);
+                    strengthx = N / (M + N);
                 }
                 if (M >= 0f && N < 0f)
                 {
-                    strengthy = 1f * M / (M - N);
-                    strengthx = 1f * N / (M - N);
+                    strengthy = M / (M - N);
+                    strengthx = N / (M - N);
                 }
                 if (M < 0f && N >= 0f)
                 {
-                    strengthy = 1f * M / (N - M);
-                    strengthx = 1f * N / (N - M);
+                    strengthy = M / (N - M);
+                    strengthx = N / (N - M);
                 }
                 if (M < 0f && N <= 0f)
                 {
-                    strengthy = 1f * M / (-M - N);
-                    strengthx = 1f * N / (-M - N);
+                    strengthy = M / (-M - N);
+                    strengthx = N / (-M - N);
                 }
             }
         }
