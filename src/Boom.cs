@@ -38,17 +38,15 @@ public class Boom : MonoBehaviour {
 	}
 	private void boomrepeat()
 	{
-		float a = boomX;
-		float b = boomY;
 		// At rest means it moved less than 0.08 on each axis over one 0.5 second interval.
-		if (a-smallX >-0.08f && a-smallX <0.08f && b-smallY < 0.08f && b-smallY >-0.08f)
+		if (boomX-smallX >-0.08f && boomX-smallX <0.08f && boomY-smallY < 0.08f && boomY-smallY >-0.08f)
 		{
 			readyboom = true;
 		}
 		else
 		{
-			smallX = a;
-			smallY = b;		
+			smallX = boomX;
+			smallY = boomY;		
 		}
 	}
 	private IEnumerator Myboom()

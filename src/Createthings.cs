@@ -45,7 +45,6 @@ public class Createthings : MonoBehaviour
 	/// </summary>
 	public void create (Createthings.PrefabKind type,Vector3 pos,Quaternion single)
 	{
-		pos = new Vector3 (pos.x,pos.y,pos.z);
 		// All twenty prefabs are reloaded on every call, not just the requested one. Resource
 		// names are not sequential: mythird is Prefab06, myeleventh is Prefab18, mytwelfth is
 		// Prefab04. Keep this mapping in step with the enum when adding levels.
